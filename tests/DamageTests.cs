@@ -14,7 +14,7 @@ public class DamageTests
 		Play.Run(0.55f);
 		GameObject bullet = GameObject.FindGameObjectWithTag("Bullet");
 		Assert.True(bullet);
-		while (bullet) Engine.Step(0.02f);
+		for (int i = 0; i < 50 && bullet; i++) Engine.Step(0.02f);
 		Assert.Equal(2, playerHit().life);
 		SpriteRenderer sprite = playerHit().sprite.GetComponent<SpriteRenderer>();
 		Assert.NotEqual(new Color(1, 1, 1), sprite.color);

@@ -10,7 +10,7 @@ public class LevelTests
 		Play.Build(0);
 		Play.Run(0.1f);
 		Play.Get<GameStart>("GameStart").onNewGame();
-		while (Play.Scene != 1) Engine.Step(0.02f);
+		for (int i = 0; i < 100 && Play.Scene != 1; i++) Engine.Step(0.02f);
 		PlayerPrefs.SetInt("score", score);
 		Play.Run(0.1f);
 	}
@@ -54,10 +54,10 @@ public class LevelTests
 		AudioSource music = GameObject.Find("music").GetComponent<AudioSource>();
 		if (byDamage)
 		{
+			// Two shots in one frame: the player dies twice, and replays once.
 			player.GetComponent<Hit>().life = 1;
-			GameObject.Find("enemy").GetComponent<Hit>().receive_hit = false;
-			Play.Run(0.1f);
-			player.position = new Vector3(GameObject.Find("enemy").transform.position.x, 1, 0);
+			Play.Shoot(player, GameObject.Find("enemy").transform);
+			Play.Shoot(player, GameObject.Find("enemy").transform);
 		}
 		else player.position = new Vector3(20, -5, 0);
 		Play.Run(0.1f);

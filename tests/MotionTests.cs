@@ -50,7 +50,9 @@ public class MotionTests
 
 		tr.v_list.AddRange(new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(1, 2, 0) });
 		tr.play();
-		Play.Run(0.75f);
+		Play.Run(0.25f);
+		Assert.Equal(0.5f, tr.v_out.x, 1);
+		Play.Run(0.5f);
 		Vector3 stopped = tr.v_out;
 		Assert.True(Vector3.Distance(new Vector3(1, 1, 0), stopped) < 0.1f);
 		tr.stop();
