@@ -46,8 +46,9 @@ for (int frame = 0; !(ended && SceneManager.GetActiveScene().buildIndex == 0); f
 			Console.WriteLine(string.Format("{0,6:0.00}s label {1}: {2}", Time.time, o.name, t.text));
 			texts[t] = t.text;
 		}
+		if (!o.name.EndsWith("Panel")) continue;
 		bool shown;
-		if (o.name.EndsWith("Panel") && o.activeSelf && !(panels.TryGetValue(o, out shown) && shown))
+		if (o.activeSelf && !(panels.TryGetValue(o, out shown) && shown))
 			Console.WriteLine(string.Format("{0,6:0.00}s panel shown: {1}", Time.time, o.name));
 		panels[o] = o.activeSelf;
 	}

@@ -29,11 +29,10 @@ public static class Play
 	public static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 	public static string Text(Transform label) { return label.GetComponent<Text>().text; }
 
-	public static GameObject Shoot(Transform at, Transform shooter)
+	public static void Shoot(Transform at, Transform shooter)
 	{
 		GameObject b = (GameObject)Object.Instantiate(Get<Enemy>("enemy").weaponsPrefab, at.position, at.rotation);
 		b.SetActive(true);
 		b.GetComponent<Bullet>().shooter = shooter;
-		return b;
 	}
 }
