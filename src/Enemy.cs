@@ -238,7 +238,7 @@ public class Enemy : MonoBehaviour {
 			float offY = vs * range.y;
 			float offX = (Mathf.Cos(speed.x * Time.time) * range.x);
 
-			scale.x = (velocity.x >= 0) ? sx : -sx;
+			scale.x = (velocity.x > 0) ? -sx : sx;
 			
 			// Near the middle of the vertical swing (|sin| < 0.3) anim1 plays. Otherwise anim2
 			// plays while rising and anim3 while falling.

@@ -113,6 +113,7 @@ public class EnemyTests
 		{
 			Assert.Equal(12 + Mathf.Cos(2 * t) * 2, p.x, 3);
 			Assert.Equal(1 + Mathf.Sin(2 * t) * 0.5f, p.y, 3);
+			Assert.Equal(Mathf.Sin(2 * t) > 0 ? 1 : -1, e.sprite.localScale.x);
 		}
 		else if (behavior == "left_or_right") Assert.InRange(p.x, 13.9f, 14.05f);
 		else Assert.Equal(new Vector3(12, 1, 0), p);
