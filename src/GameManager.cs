@@ -107,13 +107,13 @@ public class GameManager : MonoBehaviour {
     public void onNextLevel()
     {
         // The next build index is stored so Continue resumes there.
-        PlayerPrefs.SetInt("current_scene", (int)UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + 1);
+        PlayerPrefs.SetInt("current_scene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + 1);
         PlayerPrefs.SetInt("numLoses", 0);
         PlayerPrefs.Save();
 
         onShowAds();
 
-        UnityEngine.SceneManagement.SceneManager.LoadScene((int)UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + 1);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + 1);
     }
 
     public void onReplyLevel()
