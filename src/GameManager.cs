@@ -123,14 +123,14 @@ public class GameManager : MonoBehaviour {
 
         bool show = false;
 
-        // couts is the loss count that triggers an ad. It is 4 on iPhone, so an ad plays every 4th
-        // replay. It is 0 elsewhere, so an ad plays on every replay. The count resets after each
-        // ad.
-        int couts = 0;
-        if (Application.platform == RuntimePlatform.Android) couts = 0;
-        else if (Application.platform == RuntimePlatform.IPhonePlayer) couts = 4;
+        // lossesBeforeAd is the loss count that triggers an ad. It is 4 on iPhone, so an ad plays
+        // every 4th replay. It is 0 elsewhere, so an ad plays on every replay. The count resets
+        // after each ad.
+        int lossesBeforeAd = 0;
+        if (Application.platform == RuntimePlatform.Android) lossesBeforeAd = 0;
+        else if (Application.platform == RuntimePlatform.IPhonePlayer) lossesBeforeAd = 4;
 
-        if (c >= couts)
+        if (c >= lossesBeforeAd)
         {
             show = true;
             c = 0;
