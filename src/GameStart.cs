@@ -52,9 +52,9 @@ public class GameStart : MonoBehaviour {
             PlayerPrefs.SetInt("current_scene", 0);
             
             PlayerPrefs.Save();
-            CancelInvoke("LoadStartScene");
+            CancelInvoke("LoadCurrentScene");
             // The delay lets the button sound play before the scene changes.
-            Invoke("LoadStartScene", 1.5f);
+            Invoke("LoadCurrentScene", 1.5f);
         }
     }
 
@@ -66,12 +66,12 @@ public class GameStart : MonoBehaviour {
 
             sounds[1].Play();
             
-            CancelInvoke("LoadStartScene");
-            Invoke("LoadStartScene", 1.5f);
+            CancelInvoke("LoadCurrentScene");
+            Invoke("LoadCurrentScene", 1.5f);
         }
     }
 
-    void LoadStartScene()
+    void LoadCurrentScene()
     {
         int level = PlayerPrefs.GetInt("current_scene");
 
